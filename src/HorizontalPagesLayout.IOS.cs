@@ -206,10 +206,12 @@ namespace Shared
 			{
 				var m1 = m.Scale(1, 1, 1);
 				iosUIScrolView.Subviews[0].Layer.Transform = m1;
-				// On page 0 this needs at least two subviews, because the second page is tilted
-				// away.
-				var m2 = m1.Rotate(-1 * transformAngle, 0, 1, 0);
-				iosUIScrolView.Subviews[1].Layer.Transform = m2;
+				// The second page is tilted away only when there is one.
+				if (1 < iosUIScrolView.Subviews.Length)
+				{
+					var m2 = m1.Rotate(-1 * transformAngle, 0, 1, 0);
+					iosUIScrolView.Subviews[1].Layer.Transform = m2;
+				}
 			}
 			else
 			{
@@ -280,6 +282,7 @@ namespace Shared
 			set
 			{
 				base.Width = value;
+				RefreshScrollWidth();
             }
         }
 

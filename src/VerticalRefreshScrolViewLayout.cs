@@ -240,6 +240,22 @@ namespace Shared
                     // Reports the content offset, not the touch point, as the event's X and Y.
                     this.VerticalRefreshScrolViewLayout?.ScrolledEventHandler?.Invoke(this, new MouseEventArgs { X = (float)(sender as MyVerticalRefreshScrolViewLayout).ContentOffset.X, Y = (float)(sender as MyVerticalRefreshScrolViewLayout).ContentOffset.Y });
                 };
+                // A scroll that reaches the top, or pulls past it, and a drag that ends there, tell
+                // the layout.
+                Scrolled += (sender, e) =>
+                {
+                    if (ContentOffset.Y <= 0)
+                    {
+                        AlreadyToTopAction?.Invoke();
+                    }
+                };
+                DraggingEnded += (sender, e) =>
+                {
+                    if (ContentOffset.Y <= 0)
+                    {
+                        AlreadyToTopUpAction?.Invoke();
+                    }
+                };
             }
 
             public override void TouchesBegan(NSSet touches, UIEvent evt)

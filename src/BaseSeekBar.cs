@@ -1,0 +1,9 @@
+namespace Shared
+{
+    /// <summary>
+    /// Base of a slider.
+    /// </summary>
+    public class BaseSeekBar : View
+    {
+    }
+}
