@@ -243,10 +243,13 @@ namespace Shared
 				r.Y = 0;
 				iosUIScrolView.Subviews[0].Frame = r;
 
-				var r1 = iosUIScrolView.Subviews[1].Frame;
-				r1.Height = iosUIScrolView.Frame.Height - 40;
-				r1.Y = 20;
-				iosUIScrolView.Subviews[1].Frame = r1;
+				if (1 < iosUIScrolView.Subviews.Length)
+				{
+					var r1 = iosUIScrolView.Subviews[1].Frame;
+					r1.Height = iosUIScrolView.Frame.Height - 40;
+					r1.Y = 20;
+					iosUIScrolView.Subviews[1].Frame = r1;
+				}
 			}
 			else
 			{

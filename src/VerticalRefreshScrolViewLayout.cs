@@ -155,9 +155,8 @@ namespace Shared
 
         public void endHeaderRefreshing()
         {
-            // If refresh is turned off while a refresh is running, this returns early and leaves
-            // the flag set and the header showing.
-            if (!IsCanHeaderRefresh)
+            // A running refresh is ended even if refresh has been turned off since it began.
+            if (!IsCanHeaderRefresh && !IsHeaderRefreshing)
             {
                 return;
             }
@@ -343,11 +342,13 @@ namespace Shared
         public void showProgress()
         {
             activitySpinner.Hidden = false;
+            activitySpinner.StartAnimating();
         }
 
         public void hideProgress()
         {
             activitySpinner.Hidden = true;
+            activitySpinner.StopAnimating();
         }
 
         public void Start()
