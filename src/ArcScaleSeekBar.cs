@@ -94,17 +94,17 @@ namespace Shared
         {
             // Each colour is split so that byte 3 is alpha and bytes 2, 1, 0 are red, green and
             // blue. 0x80FF0000 gives red 0xFF at alpha 0x80.
-            byte itemStartA = (byte)((startColor / (256 * 256)) % 256);
-            byte itemStartB = (byte)((startColor / 256) % 256);
-            byte itemStartG = (byte)(startColor % 256);
-            byte itemStartR = (byte)((startColor / (256 * 256 * 256)) % 256);
-            UIColor startUIColor = UIColor.FromRGBA(itemStartA, itemStartB, itemStartG, itemStartR);
+            byte itemStartR = (byte)((startColor / (256 * 256)) % 256);
+            byte itemStartG = (byte)((startColor / 256) % 256);
+            byte itemStartB = (byte)(startColor % 256);
+            byte itemStartA = (byte)((startColor / (256 * 256 * 256)) % 256);
+            UIColor startUIColor = UIColor.FromRGBA(itemStartR, itemStartG, itemStartB, itemStartA);
 
-            byte itemEndA = (byte)((endColor / (256 * 256)) % 256);
-            byte itemEndB = (byte)((endColor / 256) % 256);
-            byte itemEndG = (byte)(endColor % 256);
-            byte itemEndR = (byte)((endColor / (256 * 256 * 256)) % 256);
-            UIColor endUIColor = UIColor.FromRGBA(itemEndA, itemEndB, itemEndG, itemEndR);
+            byte itemEndR = (byte)((endColor / (256 * 256)) % 256);
+            byte itemEndG = (byte)((endColor / 256) % 256);
+            byte itemEndB = (byte)(endColor % 256);
+            byte itemEndA = (byte)((endColor / (256 * 256 * 256)) % 256);
+            UIColor endUIColor = UIColor.FromRGBA(itemEndR, itemEndG, itemEndB, itemEndA);
             mRENVETOArcScaleSeekBar.SetProgressBarColors(startUIColor, endUIColor);
         }
 
@@ -121,11 +121,11 @@ namespace Shared
             {
                 // This uses the same split as the bar colours, so 0xFF112233 gives opaque red
                 // 0x11, green 0x22, blue 0x33.
-                byte itemA = (byte)((value / (256 * 256)) % 256);
-                byte itemB = (byte)((value / 256) % 256);
-                byte itemG = (byte)(value % 256);
-                byte itemR = (byte)((value / (256 * 256 * 256)) % 256);
-                mRENVETOArcScaleSeekBar.MProgressTextColor = UIColor.FromRGBA(itemA, itemB, itemG, itemR);
+                byte itemR = (byte)((value / (256 * 256)) % 256);
+                byte itemG = (byte)((value / 256) % 256);
+                byte itemB = (byte)(value % 256);
+                byte itemA = (byte)((value / (256 * 256 * 256)) % 256);
+                mRENVETOArcScaleSeekBar.MProgressTextColor = UIColor.FromRGBA(itemR, itemG, itemB, itemA);
             }
         }
         /// <summary>

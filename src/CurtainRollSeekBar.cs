@@ -109,14 +109,13 @@ namespace Shared
         {
             set
             {
-                // Channels are read as A=bits 16-23, B=8-15, G=0-7 and R=24-31, then passed to
-                // FromRGBA in that order, so byte 3 becomes alpha. For 0xFF112233 red is 0x11,
-                // green 0x22, blue 0x33 and alpha 0xFF.
-                byte itemA = (byte)((value / (256 * 256)) % 256);
-                byte itemB = (byte)((value / 256) % 256);
-                byte itemG = (byte)(value % 256);
-                byte itemR = (byte)((value / (256 * 256 * 256)) % 256);
-                mRENVETORollCurtainSeekBar.MProgressTextColor = UIColor.FromRGBA(itemA, itemB, itemG, itemR);
+                // Byte 3 goes to alpha and bytes 2, 1, 0 to red, green and blue; 0xFF112233 gives
+                // opaque red 0x11, green 0x22, blue 0x33.
+                byte itemR = (byte)((value / (256 * 256)) % 256);
+                byte itemG = (byte)((value / 256) % 256);
+                byte itemB = (byte)(value % 256);
+                byte itemA = (byte)((value / (256 * 256 * 256)) % 256);
+                mRENVETORollCurtainSeekBar.MProgressTextColor = UIColor.FromRGBA(itemR, itemG, itemB, itemA);
             }
         }
         /// <summary>

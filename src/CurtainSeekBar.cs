@@ -113,11 +113,11 @@ namespace Shared
             {
                 // Byte 3 goes to alpha and bytes 2, 1, 0 to red, green and blue; 0xFF112233 gives
                 // opaque red 0x11, green 0x22, blue 0x33.
-                byte itemA = (byte)((value / (256 * 256)) % 256);
-                byte itemB = (byte)((value / 256) % 256);
-                byte itemG = (byte)(value % 256);
-                byte itemR = (byte)((value / (256 * 256 * 256)) % 256);
-                mHDLOACCurtainSeekBar.MProgressTextColor = UIColor.FromRGBA(itemA, itemB, itemG, itemR);
+                byte itemR = (byte)((value / (256 * 256)) % 256);
+                byte itemG = (byte)((value / 256) % 256);
+                byte itemB = (byte)(value % 256);
+                byte itemA = (byte)((value / (256 * 256 * 256)) % 256);
+                mHDLOACCurtainSeekBar.MProgressTextColor = UIColor.FromRGBA(itemR, itemG, itemB, itemA);
             }
         }
         /// <summary>

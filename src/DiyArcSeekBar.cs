@@ -143,11 +143,11 @@ namespace Shared
             // 0x99 and alpha 0xFF. A value with a zero top byte is fully transparent.
             set
             {
-                byte ColorByteB = (byte)(value / 256 / 256 % 256);
+                byte ColorByteR = (byte)(value / 256 / 256 % 256);
                 byte ColorByteG = (byte)((value / 256) % 256);
-                byte ColorByteR = (byte)(value % 256);
+                byte ColorByteB = (byte)(value % 256);
                 byte ColorByteA = (byte)(value / 256 / 256 / 256 % 256);
-                mRENVETODiyArcSeekBar.MArcBackBarColor = UIColor.FromRGBA(ColorByteB, ColorByteG, ColorByteR, ColorByteA);
+                mRENVETODiyArcSeekBar.MArcBackBarColor = UIColor.FromRGBA(ColorByteR, ColorByteG, ColorByteB, ColorByteA);
             }
         }
 
@@ -160,11 +160,11 @@ namespace Shared
         {
             set
             {
-                byte ColorByteB = (byte)(value / 256 / 256 % 256);
+                byte ColorByteR = (byte)(value / 256 / 256 % 256);
                 byte ColorByteG = (byte)((value / 256) % 256);
-                byte ColorByteR = (byte)(value % 256);
+                byte ColorByteB = (byte)(value % 256);
                 byte ColorByteA = (byte)(value / 256 / 256 / 256 % 256);
-                mRENVETODiyArcSeekBar.SetProgressBarColor(UIColor.FromRGBA(ColorByteB, ColorByteG, ColorByteR, ColorByteA));
+                mRENVETODiyArcSeekBar.SetProgressBarColor(UIColor.FromRGBA(ColorByteR, ColorByteG, ColorByteB, ColorByteA));
             }
         }
 
@@ -183,17 +183,17 @@ namespace Shared
         /// </summary>
         public void SetProgressBarColors(uint startColor, uint endColor)
         {
-            byte ColorByteB = (byte)(startColor / 256 / 256 % 256);
+            byte ColorByteR = (byte)(startColor / 256 / 256 % 256);
             byte ColorByteG = (byte)((startColor / 256) % 256);
-            byte ColorByteR = (byte)(startColor % 256);
+            byte ColorByteB = (byte)(startColor % 256);
             byte ColorByteA = (byte)(startColor / 256 / 256 / 256 % 256);
-            var startColor1 = UIColor.FromRGBA(ColorByteB, ColorByteG, ColorByteR, ColorByteA);
+            var startColor1 = UIColor.FromRGBA(ColorByteR, ColorByteG, ColorByteB, ColorByteA);
 
-            byte ColorByteB2 = (byte)(endColor / 256 / 256 % 256);
+            byte ColorByteR2 = (byte)(endColor / 256 / 256 % 256);
             byte ColorByteG2 = (byte)((endColor / 256) % 256);
-            byte ColorByteR2 = (byte)(endColor % 256);
+            byte ColorByteB2 = (byte)(endColor % 256);
             byte ColorByteA2 = (byte)(endColor / 256 / 256 / 256 % 256);
-            var endColor1 = UIColor.FromRGBA(ColorByteB2, ColorByteG2, ColorByteR2, ColorByteA2);
+            var endColor1 = UIColor.FromRGBA(ColorByteR2, ColorByteG2, ColorByteB2, ColorByteA2);
 
             mRENVETODiyArcSeekBar.SetProgressBarColors(startColor1, endColor1);
         }
@@ -251,11 +251,11 @@ namespace Shared
         {
             set
             {
-                byte ColorByteB = (byte)(value / 256 / 256 % 256);
+                byte ColorByteR = (byte)(value / 256 / 256 % 256);
                 byte ColorByteG = (byte)((value / 256) % 256);
-                byte ColorByteR = (byte)(value % 256);
+                byte ColorByteB = (byte)(value % 256);
                 byte ColorByteA = (byte)(value / 256 / 256 / 256 % 256);
-                mRENVETODiyArcSeekBar.SetOfflineProgressBarColor(UIColor.FromRGBA(ColorByteB, ColorByteG, ColorByteR, ColorByteA));
+                mRENVETODiyArcSeekBar.SetOfflineProgressBarColor(UIColor.FromRGBA(ColorByteR, ColorByteG, ColorByteB, ColorByteA));
             }
         }
 

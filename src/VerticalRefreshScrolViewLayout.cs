@@ -386,11 +386,11 @@ namespace Shared
                 {
                     // Uses the same channel split as the seek bars: byte 3 is alpha, then bytes 2,
                     // 1, 0 are red, green and blue.
-                    byte itemA = (byte)((loadingBackgroundColor / (256 * 256)) % 256);
-                    byte itemB = (byte)((loadingBackgroundColor / 256) % 256);
-                    byte itemG = (byte)(loadingBackgroundColor % 256);
-                    byte itemR = (byte)((loadingBackgroundColor / (256 * 256 * 256)) % 256);
-                    backUIView.BackgroundColor = UIColor.FromRGBA(itemA, itemB, itemG, itemR);
+                    byte itemR = (byte)((loadingBackgroundColor / (256 * 256)) % 256);
+                    byte itemG = (byte)((loadingBackgroundColor / 256) % 256);
+                    byte itemB = (byte)(loadingBackgroundColor % 256);
+                    byte itemA = (byte)((loadingBackgroundColor / (256 * 256 * 256)) % 256);
+                    backUIView.BackgroundColor = UIColor.FromRGBA(itemR, itemG, itemB, itemA);
                     backUIView.Layer.MasksToBounds = true;
                     backUIView.Layer.CornerRadius = 6f;
                     backUIView.Layer.BorderWidth = 0f;

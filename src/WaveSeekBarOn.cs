@@ -52,17 +52,17 @@ namespace Shared
         /// </summary>
         public void SetProgressBarColors(uint startColor, uint endColor)
         {
-            byte ColorByteB = (byte)(startColor / 256 / 256 % 256);
+            byte ColorByteR = (byte)(startColor / 256 / 256 % 256);
             byte ColorByteG = (byte)((startColor / 256) % 256);
-            byte ColorByteR = (byte)(startColor % 256);
+            byte ColorByteB = (byte)(startColor % 256);
             byte ColorByteA = (byte)(startColor / 256 / 256 / 256 % 256);
-            var startColor1 = UIColor.FromRGBA(ColorByteB, ColorByteG, ColorByteR, ColorByteA);
+            var startColor1 = UIColor.FromRGBA(ColorByteR, ColorByteG, ColorByteB, ColorByteA);
 
-            byte ColorByteB2 = (byte)(endColor / 256 / 256 % 256);
+            byte ColorByteR2 = (byte)(endColor / 256 / 256 % 256);
             byte ColorByteG2 = (byte)((endColor / 256) % 256);
-            byte ColorByteR2 = (byte)(endColor % 256);
+            byte ColorByteB2 = (byte)(endColor % 256);
             byte ColorByteA2 = (byte)(endColor / 256 / 256 / 256 % 256);
-            var endColor1 = UIColor.FromRGBA(ColorByteB2, ColorByteG2, ColorByteR2, ColorByteA2);
+            var endColor1 = UIColor.FromRGBA(ColorByteR2, ColorByteG2, ColorByteB2, ColorByteA2);
             mRENVETOOnWaveSeekbar.SetProgressBarColors(startColor1, endColor1);
             mRENVETOOnWaveSeekbar.SetNeedsDisplay();
         }
@@ -82,11 +82,11 @@ namespace Shared
         {
             set
             {
-                byte ColorByteB = (byte)(value / 256 / 256 % 256);
+                byte ColorByteR = (byte)(value / 256 / 256 % 256);
                 byte ColorByteG = (byte)((value / 256) % 256);
-                byte ColorByteR = (byte)(value % 256);
+                byte ColorByteB = (byte)(value % 256);
                 byte ColorByteA = (byte)(value / 256 / 256 / 256 % 256);
-                mRENVETOOnWaveSeekbar.MProgressTextColor = UIColor.FromRGBA(ColorByteB, ColorByteG, ColorByteR, ColorByteA);
+                mRENVETOOnWaveSeekbar.MProgressTextColor = UIColor.FromRGBA(ColorByteR, ColorByteG, ColorByteB, ColorByteA);
             }
         }
 
@@ -143,11 +143,11 @@ namespace Shared
         {
             set
             {
-                byte ColorByteB = (byte)(value / 256 / 256 % 256);
+                byte ColorByteR = (byte)(value / 256 / 256 % 256);
                 byte ColorByteG = (byte)((value / 256) % 256);
-                byte ColorByteR = (byte)(value % 256);
+                byte ColorByteB = (byte)(value % 256);
                 byte ColorByteA = (byte)(value / 256 / 256 / 256 % 256);
-                mRENVETOOnWaveSeekbar.SetOfflineProgressBarColor(UIColor.FromRGBA(ColorByteB, ColorByteG, ColorByteR, ColorByteA));
+                mRENVETOOnWaveSeekbar.SetOfflineProgressBarColor(UIColor.FromRGBA(ColorByteR, ColorByteG, ColorByteB, ColorByteA));
             }
         }
 
@@ -168,11 +168,11 @@ namespace Shared
         {
             set
             {
-                byte ColorByteB = (byte)(value / 256 / 256 % 256);
+                byte ColorByteR = (byte)(value / 256 / 256 % 256);
                 byte ColorByteG = (byte)((value / 256) % 256);
-                byte ColorByteR = (byte)(value % 256);
+                byte ColorByteB = (byte)(value % 256);
                 byte ColorByteA = (byte)(value / 256 / 256 / 256 % 256);
-                mRENVETOOnWaveSeekbar.ThumbBtnColor = UIColor.FromRGBA(ColorByteB, ColorByteG, ColorByteR, ColorByteA);
+                mRENVETOOnWaveSeekbar.ThumbBtnColor = UIColor.FromRGBA(ColorByteR, ColorByteG, ColorByteB, ColorByteA);
             }
         }
 
@@ -183,11 +183,11 @@ namespace Shared
         {
             set
             {
-                byte ColorByteB = (byte)(value / 256 / 256 % 256);
+                byte ColorByteR = (byte)(value / 256 / 256 % 256);
                 byte ColorByteG = (byte)((value / 256) % 256);
-                byte ColorByteR = (byte)(value % 256);
+                byte ColorByteB = (byte)(value % 256);
                 byte ColorByteA = (byte)(value / 256 / 256 / 256 % 256);
-                mRENVETOOnWaveSeekbar.MWaveBackgroundColor = UIColor.FromRGBA(ColorByteB, ColorByteG, ColorByteR, ColorByteA);
+                mRENVETOOnWaveSeekbar.MWaveBackgroundColor = UIColor.FromRGBA(ColorByteR, ColorByteG, ColorByteB, ColorByteA);
             }
         }
 
