@@ -122,7 +122,7 @@ namespace Shared
             get => (int)mRENVETODiyArcSeekBar.MProgressCurrentValue;
             // Values written here are not clamped by this wrapper; any range handling happens in
             // the native SetProgress.
-            set => mRENVETODiyArcSeekBar.SetProgress((int)value);
+            set => mRENVETODiyArcSeekBar.SetProgress(value);
         }
 
         /// <summary>

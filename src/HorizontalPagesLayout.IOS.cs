@@ -189,7 +189,7 @@ namespace Shared
 		{
 			set
 			{
-				transformAngle = (nfloat)((double)value * Math.PI / 180);
+				transformAngle = (nfloat)(value * Math.PI / 180);
 			}
 		}
 		/// <summary>
@@ -366,17 +366,16 @@ namespace Shared
 				};
 				DecelerationStarted += (s, e) =>
 				{
-					int tempPageIndex = Convert.ToInt32((s as MyHorizontalPagesLayout).ContentOffset.X / this.HorizontalPagesLayout.mScrollWidth);
+					int tempPageIndex = Convert.ToInt32(ContentOffset.X / this.HorizontalPagesLayout.mScrollWidth);
 					this.HorizontalPagesLayout.PageIndex = tempPageIndex;
 				};
 				DraggingEnded += (o, e) => {
 					// user released finger, EndScrollingDeceleration will not be called, so do the same here
-					var scroll = o as MyHorizontalPagesLayout;
 					// When the drag ends with deceleration, DecelerationStarted sets the page
 					// instead, so the page is set once either way.
 					if (!e.Decelerate)
 					{
-						int tempPageIndex = Convert.ToInt32(scroll.ContentOffset.X / this.HorizontalPagesLayout.mScrollWidth);
+						int tempPageIndex = Convert.ToInt32(ContentOffset.X / this.HorizontalPagesLayout.mScrollWidth);
 						this.HorizontalPagesLayout.PageIndex = tempPageIndex;
 					}
 				};

@@ -237,7 +237,7 @@ namespace Shared
                 Scrolled += (sender, e) =>
                 {
                     // Reports the content offset, not the touch point, as the event's X and Y.
-                    this.VerticalRefreshScrolViewLayout?.ScrolledEventHandler?.Invoke(this, new MouseEventArgs { X = (float)(sender as MyVerticalRefreshScrolViewLayout).ContentOffset.X, Y = (float)(sender as MyVerticalRefreshScrolViewLayout).ContentOffset.Y });
+                    this.VerticalRefreshScrolViewLayout?.ScrolledEventHandler?.Invoke(this, new MouseEventArgs { X = (float)ContentOffset.X, Y = (float)ContentOffset.Y });
                 };
                 // A scroll that reaches the top, or pulls past it, and a drag that ends there, tell
                 // the layout.

@@ -43,7 +43,7 @@ namespace Shared
         public int Progress
         {
             get => mRENVETOOnWaveSeekbar.MProgress;
-            set => mRENVETOOnWaveSeekbar.SetProgress((int)value);
+            set => mRENVETOOnWaveSeekbar.SetProgress(value);
         }
 
         /// <summary>
