@@ -22,14 +22,14 @@ namespace Shared
             if (authStatus == ABAuthorizationStatus.NotDetermined)
             {
                 NSError err = null;
-                ABAddressBook ab = ABAddressBook.Create(out err);
-                ab.RequestAccess(delegate (bool b, NSError ss)
+                ABAddressBook addressBook = ABAddressBook.Create(out err);
+                addressBook.RequestAccess(delegate (bool granted, NSError accessError)
                 {
                     // The access callback can arrive off the main thread, so the picker is
                     // presented from the main thread.
                     Application.RunOnMainThread(() =>
                     {
-                        if (b)
+                        if (granted)
                         {
                             var picker = new ABPeoplePickerNavigationController();
 

@@ -11,7 +11,7 @@ namespace Shared
     /// </summary>
     public class MyEchartsViewOn : View
     {
-        private WKWebView uIWebView;
+        private WKWebView wkWebView;
         /// <summary>
         /// This default only affects later LoadFileUrl calls. The constructor loads "echartsNew"
         /// instead.
@@ -32,18 +32,18 @@ namespace Shared
         {
             var rect = new CGRect(X, Y, 10, 10);
             WKWebViewConfiguration config = new WKWebViewConfiguration();
-            uIWebView = new WKWebView(rect, config);
+            wkWebView = new WKWebView(rect, config);
 
-            uiView = uIWebView;
+            uiView = wkWebView;
 
             // Bounce and scrolling are disabled so touches inside the chart do not drag the page.
-            uIWebView.ScrollView.Bounces = false;
-            uIWebView.ScrollView.ScrollEnabled = false;
-            uIWebView.NavigationDelegate = new OnWKNavigationDelegate(this);
+            wkWebView.ScrollView.Bounces = false;
+            wkWebView.ScrollView.ScrollEnabled = false;
+            wkWebView.NavigationDelegate = new OnWKNavigationDelegate(this);
             NSUrl url = new NSUrl(NSBundle.MainBundle.PathForResource("echartsNew", "html"), false);
             // Read access is granted to the file itself, so the page can only reach resources the
             // web view permits for that URL.
-            uIWebView.LoadFileUrl(url, url);
+            wkWebView.LoadFileUrl(url, url);
         }
         private string optionJsonString;
         public void ShowWithOptionJsonString(string jsonString)
@@ -56,7 +56,7 @@ namespace Shared
         public void LoadFileUrl()
         {
             NSUrl url = new NSUrl(NSBundle.MainBundle.PathForResource(htmlPathName, "html"), false);
-            uIWebView.LoadFileUrl(url, url);
+            wkWebView.LoadFileUrl(url, url);
         }
         public class OnWKNavigationDelegate : WKNavigationDelegate
         {
@@ -81,7 +81,7 @@ namespace Shared
         public void EvaluateJavascript()
         {
             //JS交互
-            var com = new WKJavascriptEvaluationResult((result, err) =>
+            var completionHandler = new WKJavascriptEvaluationResult((result, err) =>
             {
                 if (err != null)
                 {
@@ -95,7 +95,7 @@ namespace Shared
             // The string is spliced in as raw script, so it must be a valid JavaScript expression.
             // While no options have been set, the null string concatenates as empty and the call
             // becomes loadEcharts().
-            uIWebView.EvaluateJavaScript("loadEcharts(" + optionJsonString + ")", com);
+            wkWebView.EvaluateJavaScript("loadEcharts(" + optionJsonString + ")", completionHandler);
         }
     }
 }
